@@ -14,6 +14,16 @@ public class LevelData : ScriptableObject {
 }
 
 /// <summary>
+/// One level's sub-levels: each array holds one entry per sub-level.
+/// </summary>
+[Serializable]
+public class SubLevelData {
+	public float[] gameDuration;
+	public int[] totalAnimals;
+	public bool[] subLevelUnlocked;
+}
+
+/// <summary>
 /// Unity serializes this nested class inside LevelData only because of this attribute.
 /// </summary>
 [Serializable]
