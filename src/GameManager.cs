@@ -372,6 +372,7 @@ public class GameManager : MonoBehaviour
             m_GameTimerBool = true;
         }
         CheckTimeOut();
+        ShowTarget(animalKilled, levelData.subLevelData[levelData.levelNumber].totalAnimals[levelData.subLevelNumber]);
     }
 
     bool CheckTimeOut()

@@ -131,7 +131,7 @@ public class InGameMenu : MonoBehaviour
         if(pause)
         {
             Time.timeScale = 1;
-            pause = false;
+            gameManager.Pause = false;
         }
     }
     /// <summary>
@@ -144,6 +144,7 @@ public class InGameMenu : MonoBehaviour
         energy -= 0.2f;
         if (energy>=0)
         { 
+            gameManager.playerData.playerEnergy = energy;
             PlayerPrefs.SetFloat("PlayerEnergy", energy);
             GameObject.Find("GameManager").GetComponent<GameManager>().NextLevel();
             SceneManager.LoadScene("Loading");

@@ -38,7 +38,10 @@ public class Loading : MonoBehaviour
         {
             levelData.gameType.gameType = GameType.Type.Hunt;
         }
-        async = SceneManager.LoadSceneAsync(levelData.levelNames[levelData.levelNumber]);
+        // A target left in Global (main menu, restart) goes first, and only once.
+        string sceneName = Global.GetInstance().GetSceneName();
+        Global.GetInstance().loadName = null;
+        async = SceneManager.LoadSceneAsync(string.IsNullOrEmpty(sceneName) ? levelData.levelNames[levelData.levelNumber] : sceneName);
             yield return async;
     }
 }

@@ -82,6 +82,7 @@ public class Menu_Manager : MonoBehaviour
 
     void Awake()
     {
+        instance = this;
     }
     #region Weapon
 
@@ -124,12 +125,13 @@ public class Menu_Manager : MonoBehaviour
 
         // Sub-level keys are the level name followed by the index. For a level named "X", index 2
         // is stored as "X2". Index 0 is never read.
-        for (int i = 1; i < levelData.subLevelData[levelData.levelNumber].subLevelUnlocked.Length; i++)
+        for (int level = 0; level < levelData.levelNames.Length; level++)
+        for (int i = 1; i < levelData.subLevelData[level].subLevelUnlocked.Length; i++)
         {
-            Debug.Log(levelData.levelNames[0] + i.ToString() + PlayerPrefs.GetInt(levelData.levelNames[0] + i.ToString()));
-            if (PlayerPrefs.GetInt(levelData.levelNames[levelNumber] + i.ToString(), 0) == 1)
+            Debug.Log(levelData.levelNames[level] + i.ToString() + PlayerPrefs.GetInt(levelData.levelNames[level] + i.ToString()));
+            if (PlayerPrefs.GetInt(levelData.levelNames[level] + i.ToString(), 0) == 1)
             {
-                levelData.subLevelData[levelNumber].subLevelUnlocked[i] = true;
+                levelData.subLevelData[level].subLevelUnlocked[i] = true;
             }
 
         }
@@ -147,15 +149,23 @@ public class Menu_Manager : MonoBehaviour
         }
 
 
-        // Only the saved weapon's stats are loaded here. Every other weapon shows whatever
-        // playerData already holds.
+        // Every weapon's stats are loaded here.
         weaponNumber = PlayerPrefs.GetInt("Weapon Number", 0);
-        playerData.weaponAmmo[weaponNumber] = PlayerPrefs.GetInt("weaponAmmo" + weaponNumber.ToString(), 0);
-        playerData.weaponFireRate[weaponNumber] = PlayerPrefs.GetInt("weaponFireRate" + weaponNumber.ToString(), 0);
-        playerData.weaponRange[weaponNumber] = PlayerPrefs.GetInt("weaponRange" + weaponNumber.ToString(), 0);
+        for (int i = 0; i < playerData.weaponUnlocked.Length; i++)
+        {
+        playerData.weaponAmmo[i] = PlayerPrefs.GetInt("weaponAmmo" + i.ToString(), 0);
+        playerData.weaponFireRate[i] = PlayerPrefs.GetInt("weaponFireRate" + i.ToString(), 0);
+        playerData.weaponRange[i] = PlayerPrefs.GetInt("weaponRange" + i.ToString(), 0);
         // Reads damage from the "weaponReloadingTime" key, the key Button_AcceptUpgrade writes
         // damage to.
-        playerData.weaponDamage[weaponNumber] = PlayerPrefs.GetInt("weaponReloadingTime" + weaponNumber.ToString(), 0);
+        playerData.weaponDamage[i] = PlayerPrefs.GetInt("weaponReloadingTime" + i.ToString(), 0);
+        }
+
+        playerData.playerHealth = PlayerPrefs.GetInt("PlayerHealthUpgrade", 0);
+        playerData.playerHunger = PlayerPrefs.GetInt("PlayerHungerUpgrade", 0);
+        playerData.playerThrist = PlayerPrefs.GetInt("PlayerThristUpgrade", 0);
+        playerData.playerRestore = PlayerPrefs.GetInt("PlayerRestoreUpgrade", 0);
+        playerData.playerEnergy = PlayerPrefs.GetFloat("PlayerEnergy", playerData.playerEnergy);
 
 
         levelNumber = PlayerPrefs.GetInt("Level Number", 0);
@@ -673,6 +683,7 @@ public class Menu_Manager : MonoBehaviour
 
         if (energy >= 0)
         {
+            playerData.playerEnergy = energy;
             PlayerPrefs.SetFloat("PlayerEnergy", energy);
             m_LoadingPanel.SetActive(true);
         }
@@ -814,7 +825,7 @@ public class Menu_Manager : MonoBehaviour
 
     public void Button_Health()
     {
-        m_PlayerUpgradeConfirmText.text = "Increase Health\nfor\n$" + playerData.upgradeWeaponPrice[weaponNumber].ToString("N0");
+        m_PlayerUpgradeConfirmText.text = "Increase Health\nfor\n$" + playerData.upgradePlayerPrice.ToString("N0");
         if (currency >= playerData.upgradePlayerPrice)
         {
             m_PlayerUpgradesConfirmWindow.SetActive(true);
@@ -828,7 +839,7 @@ public class Menu_Manager : MonoBehaviour
     }
     public void Button_Hunger()
     {
-        m_PlayerUpgradeConfirmText.text = "Decrease Hunger rate\nfor\n$" + playerData.upgradeWeaponPrice[weaponNumber].ToString("N0");
+        m_PlayerUpgradeConfirmText.text = "Decrease Hunger rate\nfor\n$" + playerData.upgradePlayerPrice.ToString("N0");
         if (currency >= playerData.upgradePlayerPrice)
         {
             m_PlayerUpgradesConfirmWindow.SetActive(true);
@@ -842,7 +853,7 @@ public class Menu_Manager : MonoBehaviour
     }
     public void Button_Thirst()
     {
-        m_PlayerUpgradeConfirmText.text = "Decrease Thrist rate\nfor\n$" + playerData.upgradeWeaponPrice[weaponNumber].ToString("N0");
+        m_PlayerUpgradeConfirmText.text = "Decrease Thrist rate\nfor\n$" + playerData.upgradePlayerPrice.ToString("N0");
         if (currency >= playerData.upgradePlayerPrice)
         {
             m_PlayerUpgradesConfirmWindow.SetActive(true);
@@ -856,7 +867,7 @@ public class Menu_Manager : MonoBehaviour
     }
     public void Button_Restore()
     {
-        m_PlayerUpgradeConfirmText.text = "Upgrade Health Restoration Rate\nfor\n$" + playerData.upgradeWeaponPrice[weaponNumber].ToString("N0");
+        m_PlayerUpgradeConfirmText.text = "Upgrade Health Restoration Rate\nfor\n$" + playerData.upgradePlayerPrice.ToString("N0");
         if (currency >= playerData.upgradePlayerPrice)
         {
             m_PlayerUpgradesConfirmWindow.SetActive(true);
@@ -872,31 +883,31 @@ public class Menu_Manager : MonoBehaviour
     {
         // Same exact-text dispatch as Button_AcceptUpgrade, matched against the labels from
         // Button_Health, Button_Hunger, Button_Thirst and Button_Restore, spelling included. Those
-        // labels embed upgradeWeaponPrice[weaponNumber], so the comparison has to build its string
-        // from that same expression.
-        if (m_PlayerUpgradeConfirmText.text == "Increase Health\nfor\n$" + playerData.upgradeWeaponPrice[weaponNumber].ToString("N0"))
+        // labels embed upgradePlayerPrice, so the comparison has to build its string from that
+        // same expression.
+        if (m_PlayerUpgradeConfirmText.text == "Increase Health\nfor\n$" + playerData.upgradePlayerPrice.ToString("N0"))
         {
             currency = currency - playerData.upgradePlayerPrice;
             playerData.playerHealth = playerData.playerHealth + 1;
-            PlayerPrefs.SetInt("PlayerHealthUpgrade" + weaponNumber.ToString(), playerData.weaponAmmo[weaponNumber]);
+            PlayerPrefs.SetInt("PlayerHealthUpgrade", playerData.playerHealth);
         }
-        if (m_PlayerUpgradeConfirmText.text == "Decrease Hunger rate\nfor\n$" + playerData.upgradeWeaponPrice[weaponNumber].ToString("N0"))
+        if (m_PlayerUpgradeConfirmText.text == "Decrease Hunger rate\nfor\n$" + playerData.upgradePlayerPrice.ToString("N0"))
         {
             currency = currency - playerData.upgradePlayerPrice;
             playerData.playerHunger = playerData.playerHunger + 1;
-            PlayerPrefs.SetInt("weaponFireRate" + weaponNumber.ToString(), playerData.weaponFireRate[weaponNumber]);
+            PlayerPrefs.SetInt("PlayerHungerUpgrade", playerData.playerHunger);
         }
-        if (m_PlayerUpgradeConfirmText.text == "Decrease Thrist rate\nfor\n$" + playerData.upgradeWeaponPrice[weaponNumber].ToString("N0"))
+        if (m_PlayerUpgradeConfirmText.text == "Decrease Thrist rate\nfor\n$" + playerData.upgradePlayerPrice.ToString("N0"))
         {
             currency = currency - playerData.upgradePlayerPrice;
             playerData.playerThrist++;
-            PlayerPrefs.SetInt("weaponRange" + weaponNumber.ToString(), playerData.weaponRange[weaponNumber]);
+            PlayerPrefs.SetInt("PlayerThristUpgrade", playerData.playerThrist);
         }
-        if (m_PlayerUpgradeConfirmText.text == "Upgrade Health Restoration Rate\nfor\n$" + playerData.upgradeWeaponPrice[weaponNumber].ToString("N0"))
+        if (m_PlayerUpgradeConfirmText.text == "Upgrade Health Restoration Rate\nfor\n$" + playerData.upgradePlayerPrice.ToString("N0"))
         {
             currency = currency - playerData.upgradePlayerPrice;
             playerData.playerRestore++;
-            PlayerPrefs.SetInt("weaponReloadingTime" + weaponNumber.ToString(), playerData.weaponDamage[weaponNumber]);
+            PlayerPrefs.SetInt("PlayerRestoreUpgrade", playerData.playerRestore);
         }
         m_PlayerCurrencyText.text = string.Format("{0}", currency);
         playerData.playerCurrency = currency;
@@ -1007,16 +1018,16 @@ public class Menu_Manager : MonoBehaviour
 
             TimeSpan diff = currDay.Subtract(lastDay);
 
-            // diff.Minutes is only the minutes part of the span (0 to 59), not the total. A gap of
-            // 1 hour 3 minutes reads as 3.
-            if (diff.Minutes < 5)
+            // The whole minutes away: a gap of 1 hour 3 minutes reads as 63.
+            int minutes = (int)diff.TotalMinutes;
+            if (minutes < 5)
             {
                 string TimeNow = Convert.ToString(currDay);
                 PlayerPrefs.SetString("PlayDate", TimeNow);
 
                 Debug.Log("<5 min Ene " + playerData.playerEnergy);
             }
-            else if (diff.Minutes >= 5)
+            else if (minutes < 10)
             {
                 playerData.playerEnergy = 0.2f;
                 string TimeNow = Convert.ToString(currDay);
@@ -1024,7 +1035,7 @@ public class Menu_Manager : MonoBehaviour
                 Debug.Log("5 min Ene " + playerData.playerEnergy);
                 m_PlayerEnergy.fillAmount = playerData.playerEnergy;
             }
-            else if (diff.Minutes >= 10)
+            else if (minutes < 15)
             {
                 playerData.playerEnergy = 0.4f;
                 string TimeNow = Convert.ToString(currDay);
@@ -1032,7 +1043,7 @@ public class Menu_Manager : MonoBehaviour
                 Debug.Log("10 min Ene " + playerData.playerEnergy);
                 m_PlayerEnergy.fillAmount = playerData.playerEnergy;
             }
-            else if (diff.Minutes >= 15)
+            else if (minutes < 20)
             {
                 playerData.playerEnergy = 0.6f;
                 string TimeNow = Convert.ToString(currDay);
@@ -1040,7 +1051,7 @@ public class Menu_Manager : MonoBehaviour
                 Debug.Log("15 min Ene " + playerData.playerEnergy);
                 m_PlayerEnergy.fillAmount = playerData.playerEnergy;
             }
-            else if (diff.Minutes >= 20)
+            else if (minutes == 20)
             {
                 playerData.playerEnergy = 0.8f;
                 string TimeNow = Convert.ToString(currDay);
@@ -1072,7 +1083,7 @@ public class Menu_Manager : MonoBehaviour
         // the menu was not running.
         PlayerPrefs.SetString("PlayDate", TimeNow1);
         Debug.Log("Ene " + playerData.playerEnergy);
-        if (playerData.playerEnergy <= 0.8)
+        if (playerData.playerEnergy <= 0.8f)
         {
             playerData.playerEnergy += 0.2f;
             m_PlayerEnergy.fillAmount = playerData.playerEnergy;

@@ -12,6 +12,7 @@ public class NPCDeath : MonoBehaviour {
 		//GameManager on level.
 		if (gameManager == null)
 		{
+			gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
 		}
 
 	}

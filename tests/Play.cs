@@ -44,12 +44,14 @@ public abstract class Play
     }
 
     /// <summary>What the commands print.</summary>
-    protected static string Printed(params string[] lines)
+    protected static string Printed(params string[] lines) => Printed(() => Do(lines));
+
+    protected static string Printed(Action play)
     {
         var output = new StringWriter();
         var console = Console.Out;
         Console.SetOut(output);
-        try { Do(lines); }
+        try { play(); }
         finally { Console.SetOut(console); }
         return output.ToString();
     }
@@ -59,4 +61,5 @@ public abstract class Play
     protected static string Text(string name) => Scenes.Named(name).GetComponent<Text>().text;
     protected static float Fill(string name) => Scenes.Named(name).GetComponent<Image>().fillAmount;
     protected static float Value(string name) => Scenes.Named(name).GetComponent<Slider>().value;
+    protected static int Option(string name) => Scenes.Named(name).GetComponent<Dropdown>().value;
 }
