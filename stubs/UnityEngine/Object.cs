@@ -109,10 +109,23 @@ namespace UnityEngine
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentTransform;
-        public Vector3 position;
+        Vector3 worldPosition;
+
+        /// <summary>The world position; the children move along.</summary>
+        public Vector3 position
+        {
+            get => worldPosition;
+            set
+            {
+                var delta = value - worldPosition;
+                worldPosition = value;
+                foreach (var child in children) child.position += delta;
+            }
+        }
+
         public Quaternion rotation = Quaternion.identity;
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value.x, value.y, value.z); }
-        public Transform parent { get => parentTransform; set => SetParent(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
+        public Transform parent => parentTransform;
 
         public void SetParent(Transform newParent)
         {
