@@ -65,8 +65,12 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-        public T GetComponentInChildren<T>() => activeInHierarchy ? GetComponent<T>() is T found && found != null ? found :
-            transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null) : default;
+        public T GetComponentInChildren<T>()
+        {
+            if (!activeInHierarchy) return default;
+            var found = GetComponent<T>();
+            return found != null ? found : transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
+        }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
