@@ -18,19 +18,26 @@ public static class Commands
         var words = line.Trim().Split(' ', 2);
         string rest = words.Length > 1 ? words[1].Trim() : "";
         int last = rest.LastIndexOf(' ');
-        switch (words[0])
+        try
         {
-            case "show": Show(); break;
-            case "click": Click(rest); break;
-            case "select": Scenes.Named(rest[..last]).GetComponent<Dropdown>().value = int.Parse(rest[(last + 1)..]); break;
-            case "trigger":
-                var collider = Host.Prefab(new GameObject("Collider") { tag = rest[(last + 1)..] }).AddComponent<Collider>();
-                foreach (var c in GameObject.Find(rest[..last]).GetComponents<MonoBehaviour>()) Host.Send(c, "OnTriggerEnter", collider);
-                break;
-            case "wait": Host.Run(float.Parse(rest, CultureInfo.InvariantCulture)); break;
-            case "quit": return false;
-            case "": break;
-            default: Console.WriteLine("Commands: show, click TARGET.METHOD [ARG], select OBJECT INDEX, trigger OBJECT TAG, wait SECONDS, quit"); break;
+            switch (words[0])
+            {
+                case "show": Show(); break;
+                case "click": Click(rest); break;
+                case "select": Scenes.Named(rest[..last]).GetComponent<Dropdown>().value = int.Parse(rest[(last + 1)..]); break;
+                case "trigger":
+                    var collider = Host.Prefab(new GameObject("Collider") { tag = rest[(last + 1)..] }).AddComponent<Collider>();
+                    foreach (var c in GameObject.Find(rest[..last]).GetComponents<MonoBehaviour>()) Host.Send(c, "OnTriggerEnter", collider);
+                    break;
+                case "wait": Host.Run(float.Parse(rest, CultureInfo.InvariantCulture)); break;
+                case "quit": return false;
+                case "": break;
+                default: throw new FormatException("unknown command");
+            }
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine("Not done (" + e.Message + "). Commands: show, click TARGET.METHOD [ARG], select OBJECT INDEX, trigger OBJECT TAG, wait SECONDS, quit");
         }
         return !Host.quit;
     }
