@@ -135,7 +135,7 @@ namespace UnityEngine
     /// <summary>Saved values, kept in a JSON file so that the next start finds them.</summary>
     public static class PlayerPrefs
     {
-        static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "AnimalHunt", "PlayerPrefs.json");
+        static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "AnimalHunt", "PlayerPrefs.json");
         static Dictionary<string, string> values;
 
         static Dictionary<string, string> Values => values ??= File.Exists(path)
