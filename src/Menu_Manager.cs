@@ -1029,7 +1029,7 @@ public class Menu_Manager : MonoBehaviour
             }
             else if (minutes < 10)
             {
-                playerData.playerEnergy = 0.2f;
+                playerData.playerEnergy = Mathf.Max(playerData.playerEnergy, 0.2f);
                 string TimeNow = Convert.ToString(currDay);
                 PlayerPrefs.SetString("PlayDate", TimeNow);
                 Debug.Log("5 min Ene " + playerData.playerEnergy);
@@ -1037,7 +1037,7 @@ public class Menu_Manager : MonoBehaviour
             }
             else if (minutes < 15)
             {
-                playerData.playerEnergy = 0.4f;
+                playerData.playerEnergy = Mathf.Max(playerData.playerEnergy, 0.4f);
                 string TimeNow = Convert.ToString(currDay);
                 PlayerPrefs.SetString("PlayDate", TimeNow);
                 Debug.Log("10 min Ene " + playerData.playerEnergy);
@@ -1045,7 +1045,7 @@ public class Menu_Manager : MonoBehaviour
             }
             else if (minutes < 20)
             {
-                playerData.playerEnergy = 0.6f;
+                playerData.playerEnergy = Mathf.Max(playerData.playerEnergy, 0.6f);
                 string TimeNow = Convert.ToString(currDay);
                 PlayerPrefs.SetString("PlayDate", TimeNow);
                 Debug.Log("15 min Ene " + playerData.playerEnergy);
@@ -1053,7 +1053,7 @@ public class Menu_Manager : MonoBehaviour
             }
             else if (minutes == 20)
             {
-                playerData.playerEnergy = 0.8f;
+                playerData.playerEnergy = Mathf.Max(playerData.playerEnergy, 0.8f);
                 string TimeNow = Convert.ToString(currDay);
                 PlayerPrefs.SetString("PlayDate", TimeNow);
                 Debug.Log("20 min Ene " + playerData.playerEnergy);
@@ -1072,7 +1072,7 @@ public class Menu_Manager : MonoBehaviour
 
     /// <summary>
     /// Runs every 10 seconds from Start. While the bar is at or below 0.8 each tick adds 0.2, so an
-    /// empty bar fills in five ticks, about 50 seconds.
+    /// empty bar fills in five ticks, about 50 seconds. Each tick saves the bar.
     /// </summary>
     private void MinutesCheckTimer()
     {
@@ -1088,6 +1088,7 @@ public class Menu_Manager : MonoBehaviour
             playerData.playerEnergy += 0.2f;
             m_PlayerEnergy.fillAmount = playerData.playerEnergy;
         }
+        PlayerPrefs.SetFloat("PlayerEnergy", playerData.playerEnergy);
 
 
     }

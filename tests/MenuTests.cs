@@ -207,17 +207,18 @@ public class MenuTests : Play
     }
 
     [Theory]
-    [InlineData(3, "<5 min Ene 0")]
-    [InlineData(7, "5 min Ene 0.2")]
-    [InlineData(12, "10 min Ene 0.4")]
-    [InlineData(17, "15 min Ene 0.6")]
-    [InlineData(20, "20 min Ene 0.8")]
-    [InlineData(75, ">20 min Ene 1")]
-    public void TimeAwayRefillsTheEnergy(int minutesAway, string logged)
+    [InlineData(0, 3, "<5 min Ene 0")]
+    [InlineData(0, 7, "5 min Ene 0.2")]
+    [InlineData(0, 12, "10 min Ene 0.4")]
+    [InlineData(0, 17, "15 min Ene 0.6")]
+    [InlineData(0, 20, "20 min Ene 0.8")]
+    [InlineData(0, 75, ">20 min Ene 1")]
+    [InlineData(1, 7, "5 min Ene 1")]
+    public void TimeAwayRefillsTheEnergy(float saved, int minutesAway, string logged)
     {
         Assert.Contains(logged + Environment.NewLine, Printed(() => Open(() =>
         {
-            PlayerPrefs.SetFloat("PlayerEnergy", 0);
+            PlayerPrefs.SetFloat("PlayerEnergy", saved);
             PlayerPrefs.SetString("PlayDate", Convert.ToString(DateTime.Now.AddMinutes(-minutesAway)));
         })));
     }
@@ -232,6 +233,8 @@ public class MenuTests : Play
         Do("wait 10");
         Assert.Equal(1, Fill("m_PlayerEnergy"), 3);
         Do("wait 10");
+        Assert.Equal(1, Fill("m_PlayerEnergy"), 3);
+        Restart();
         Assert.Equal(1, Fill("m_PlayerEnergy"), 3);
     }
 

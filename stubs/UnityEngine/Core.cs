@@ -72,6 +72,7 @@ namespace UnityEngine
         public const float Deg2Rad = MathF.PI / 180, Rad2Deg = 180 / MathF.PI;
         public static float Abs(float f) => Math.Abs(f);
         public static float Clamp01(float value) => Math.Clamp(value, 0, 1);
+        public static float Max(float a, float b) => Math.Max(a, b);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
         /// <summary>Lerps the short way round the circle.</summary>
