@@ -324,15 +324,15 @@ public class GameManager : MonoBehaviour
         m_GameLostPanel.SetActive(false);
 		m_GameWonPanel.SetActive(true);
         // Progress key is level name plus subLevelNumber + 1, e.g. sub-level 0 stores suffix "1".
-        int t = levelData.subLevelNumber+1;
+        int nextSubLevel = levelData.subLevelNumber+1;
 
-        inGameMenu.winReward.text = string.Format("Reward +100 Cash");
+        inGameMenu.winReward.text = "Reward +100 Cash";
         // Saved cash plus 100 goes to both PlayerData and PlayerPrefs.
         int playerCash = PlayerPrefs.GetInt("Currency");
         playerCash += 100;
         playerData.playerCurrency = playerCash;
         PlayerPrefs.SetInt("Currency", playerCash);
-        PlayerPrefs.SetInt(levelData.levelNames[levelData.levelNumber] + t.ToString(), 1);
+        PlayerPrefs.SetInt(levelData.levelNames[levelData.levelNumber] + nextSubLevel.ToString(), 1);
         // On the last sub-level the index is past the array end. The exception is swallowed, so
         // nothing is unlocked.
         try

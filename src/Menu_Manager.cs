@@ -141,8 +141,8 @@ public class Menu_Manager : MonoBehaviour
         // weapon names written by ConfirmBuyWeapon.
         for (int i = 1; i < playerData.weaponUnlocked.Length; i++)
         {
-            Debug.Log("       " + PlayerPrefs.GetInt(playerData.weaponNames[i].ToString()));
-            if (PlayerPrefs.GetInt(playerData.weaponNames[i].ToString(), 0) == 1)
+            Debug.Log("       " + PlayerPrefs.GetInt(playerData.weaponNames[i]));
+            if (PlayerPrefs.GetInt(playerData.weaponNames[i], 0) == 1)
             {
                 playerData.weaponUnlocked[i] = true;
             }
@@ -596,7 +596,7 @@ public class Menu_Manager : MonoBehaviour
 
     public void UnlockLevel()
     {
-        m_BuyLevelText.text = "Unlock " + levelData.levelNames[levelNumber].ToString() + "\nfor\n$" + levelData.levelPrice[levelNumber].ToString("N0");
+        m_BuyLevelText.text = "Unlock " + levelData.levelNames[levelNumber] + "\nfor\n$" + levelData.levelPrice[levelNumber].ToString("N0");
         // ConfirmUnlockLevel does not check the price again. It relies on this check passing
         // before the window opens.
         if (currency >= levelData.levelPrice[levelNumber])
@@ -638,7 +638,7 @@ public class Menu_Manager : MonoBehaviour
     }
     public void BuyWeapon()
     {
-        m_BuyWeaponText.text = "Buy " + playerData.weaponNames[weaponNumber].ToString() + "\nfor\n$" + playerData.weaponPrice[weaponNumber].ToString("N0");
+        m_BuyWeaponText.text = "Buy " + playerData.weaponNames[weaponNumber] + "\nfor\n$" + playerData.weaponPrice[weaponNumber].ToString("N0");
         // ConfirmBuyWeapon relies on this check having passed and deducts without checking again.
         if (currency >= playerData.weaponPrice[weaponNumber])
         {
@@ -662,7 +662,7 @@ public class Menu_Manager : MonoBehaviour
 
         // The weapon name is the key GetPlayerData reads on start, so renaming a weapon in
         // playerData loses its saved unlock.
-        PlayerPrefs.SetInt(playerData.weaponNames[weaponNumber].ToString(), 1);
+        PlayerPrefs.SetInt(playerData.weaponNames[weaponNumber], 1);
 
 
         m_UnlockedWeaponOptions.SetActive(true);
@@ -1009,8 +1009,8 @@ public class Menu_Manager : MonoBehaviour
         }
         else
         {
-            string lsasttime = PlayerPrefs.GetString("PlayDate");
-            DateTime lastDay = Convert.ToDateTime(lsasttime);
+            string lastTime = PlayerPrefs.GetString("PlayDate");
+            DateTime lastDay = Convert.ToDateTime(lastTime);
             DateTime currDay = DateTime.Now;
 
             Debug.Log("LastDay: " + lastDay);
@@ -1076,12 +1076,11 @@ public class Menu_Manager : MonoBehaviour
     /// </summary>
     private void MinutesCheckTimer()
     {
-        string lsasttime = PlayerPrefs.GetString("PlayDate");
         DateTime currDay = DateTime.Now;
-        string TimeNow1 = Convert.ToString(currDay);
+        string TimeNow = Convert.ToString(currDay);
         // Keeping PlayDate current means MinutesCheck on the next start measures roughly how long
         // the menu was not running.
-        PlayerPrefs.SetString("PlayDate", TimeNow1);
+        PlayerPrefs.SetString("PlayDate", TimeNow);
         Debug.Log("Ene " + playerData.playerEnergy);
         if (playerData.playerEnergy <= 0.8f)
         {
